@@ -28,6 +28,7 @@ namespace ServiceDC
             catch(Exception ex)
             {
                 m_log.WriteLine(ex.Message);
+                Stop();
             }
         }
 
